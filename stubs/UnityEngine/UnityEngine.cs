@@ -168,6 +168,8 @@ namespace UnityEngine {
             c.done = !c.routine.MoveNext();
             c.frame = frame;
             c.since = time;
+            // A routine that waits on this one goes on in the same frame once this one has ended.
+            if (c.done) foreach (var parent in routines.Where(p => !p.done && p.routine.Current == c).ToList()) Step(parent);
         }
 
         internal static void Clear() {

@@ -126,7 +126,7 @@ namespace UnityEngine {
         static bool Due(double due) => time >= due - 1e-6;
 
         static IEnumerable<MonoBehaviour> Live(GameObject o) =>
-            o.components.OfType<MonoBehaviour>().ToList().Where(s => s.enabled && o.activeSelf && objects.Contains(o));
+            o.components.OfType<MonoBehaviour>().ToList().Where(s => s.enabled && o.activeSelf);
 
         public static void RunFrame(float seconds) {
             Time.deltaTime = seconds;

@@ -12,7 +12,7 @@ public class HighscoreManager : MonoBehaviour {
     public Text _HighscoreText;
     
     //Pfade des Highscore:
-    public static string _HighscorePath = "C:\\Users\\Nutzer\\newJumpAndRun\\Breakout\\Assets\\Scores\\Scores.xml";
+    public static string _HighscorePath = "Scores.xml";
 
     /// <summary>
     /// This array is never filled; the table is built straight from the loaded list.

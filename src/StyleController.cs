@@ -8,13 +8,13 @@ using System.IO;
 public class StyleController : MonoBehaviour {
     void Start() {
 
-        if (!File.Exists("C:\\Users\\Nutzer\\newJumpAndRun\\Breakout\\Assets\\style.uss")) {
+        if (!File.Exists("style.uss")) {
             // File.Create returns an open stream that is never closed here, so the file stays held
             // open.
-            File.Create("C:\\Users\\Nutzer\\newJumpAndRun\\Breakout\\Assets\\style.uss");
+            File.Create("style.uss");
             return;
         }
-        Resources.Load("C:\\Users\\Nutzer\\newJumpAndRun\\Breakout\\Assets\\style.uss");
+        Resources.Load("style.uss");
     }
 
     void Update() {

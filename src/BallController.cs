@@ -36,7 +36,7 @@ public class BallController : MonoBehaviour{
         //Der Ball soll beim start schnell sein, 
         //wenn dann im Spiel Punkte arbeitet hat,
         //soll er schneller werden
-        if (rb2d.velocity.magnitude < 15f && _Points % 10 == 0) {
+        if (other.tag == "Brick" && rb2d.velocity.magnitude < 15f && _Points % 10 == 0) {
             rb2d.velocity = new Vector2(rb2d.velocity.x * 1.1f, rb2d.velocity.y * 1.1f);
             PlayerController._LaunchMulti *= 1.1f;
             Debug.Log($"Punkte: {_Points}, Geschwindigkeit: {rb2d.velocity.magnitude}");

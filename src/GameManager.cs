@@ -140,12 +140,11 @@ public class GameManager : MonoBehaviour {
         _ScoreText.text = $"Score: {score}";
 
         //Leben abfrage
-        if (!_Ball.activeSelf) {
+        if (!_Ball.activeSelf && !IsInvoking("resetPlayer")) {
             // This decrements the inspector field; the displayed and checked count is
             // BallController._Lives.
             _Lives--;
-            // While the ball stays inactive this runs every frame, so several resetPlayer calls
-            // may be queued within the 0.3 s.
+            // Runs once per lost ball: while its reset is queued, no further one is.
             if (BallController._Lives == 0) {
                 GameOver = true;
                 return;

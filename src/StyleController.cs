@@ -9,9 +9,7 @@ public class StyleController : MonoBehaviour {
     void Start() {
 
         if (!File.Exists("style.uss")) {
-            // File.Create returns an open stream that is never closed here, so the file stays held
-            // open.
-            File.Create("style.uss");
+            File.Create("style.uss").Dispose();
             return;
         }
         Resources.Load("style.uss");

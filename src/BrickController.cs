@@ -50,7 +50,7 @@ public class BrickController : MonoBehaviour{
         }
 
         //Brik löschen:
-        if (_HealthPoints <= 0) {
+        if (_HealthPoints <= 0 && blinkTime <= 0) {
             // Catches bricks whose health was set to zero or less without a ball hit.
             Destroy(gameObject);
         }

@@ -144,7 +144,7 @@ public class GameManager : MonoBehaviour {
             // This decrements the inspector field; the displayed and checked count is
             // BallController._Lives.
             _Lives--;
-            // Runs once per lost ball: while its reset is queued, no further one is.
+            // A lost ball queues one reset; while that is pending, this block is skipped.
             if (BallController._Lives == 0) {
                 GameOver = true;
                 return;

@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour {
 
     void Update() {
         // Input.GetButtonDown("Fire1") oder Input.GetButtonDown("Submit") für Maus und Pfeil-Return
-        skip = Input.GetButtonDown("Fire1") || Input.GetButtonDown("Submit") ? true : false;
+        skip = Input.GetButtonDown("Fire1") || Input.GetButtonDown("Submit");
 
         _Time.text = string.Format("Time:{0,6:##0.0} sec", timeplayed);
         _LifeText.text = $"Lives: {BallController._Lives}";

@@ -244,11 +244,9 @@ public class GameManager : MonoBehaviour {
             yield return null;
         }
         
-        PlayerScore ps = new PlayerScore(_PlayerName.text, score);
-        _PlayerName.gameObject.SetActive(false);
-
         // Kept for SerializeScore, which stays null if that is called before the game ends.
-        thisScore = ps;
+        thisScore = new PlayerScore(_PlayerName.text, score);
+        _PlayerName.gameObject.SetActive(false);
 
         //Ende logik:
         yield return new WaitForSeconds(.5f);
